@@ -6,7 +6,6 @@ namespace Mars.quariVia.SLR {
 
     public delegate void CameraPropertyChangedEventHandler(CameraPropertyName property);
     public delegate void StateChangedEventHandler(StateEvent stateEvent, uint parameter);
-    public delegate void CaptureCompletedEventHandler(string fileName, Exception error, bool CapturedFromCamera);
     public delegate void CameraErrorMessage(string msg);
 
     /// <summary>
@@ -230,6 +229,11 @@ namespace Mars.quariVia.SLR {
 
        CoordinateSystem = 0x00000540,
        ZoomRect = 0x00000541,
+
+       /// <summary>
+       /// The visible rectangle of a live view image.
+       /// </summary>
+       View = 0x00000542,
     }
 
     [TypeConverter(typeof(EnumTypeConverter))]
@@ -733,5 +737,493 @@ namespace Mars.quariVia.SLR {
         /// (0x309). Codes 0x307, 0x308 and 0x30A to 0x30F have no member.
         /// </summary>
         BulbExposureTime = 0x00000310,
+    }
+
+    /// <summary>
+    /// Aperture in eighths of a stop: f/1.0 is 0x08 and each full stop adds 8, so f/2.8 is 0x20.
+    /// Only the third-stop values are listed.
+    /// </summary>
+    [TypeConverter(typeof(EnumTypeConverter))]
+    public enum Av : uint {
+
+        [EnumDisplayName("f/1.0")]
+        f1_0 = 0x08,
+
+        [EnumDisplayName("f/1.1")]
+        f1_1 = 0x0B,
+
+        [EnumDisplayName("f/1.2")]
+        f1_2 = 0x0D,
+
+        [EnumDisplayName("f/1.4")]
+        f1_4 = 0x10,
+
+        [EnumDisplayName("f/1.6")]
+        f1_6 = 0x13,
+
+        [EnumDisplayName("f/1.8")]
+        f1_8 = 0x15,
+
+        [EnumDisplayName("f/2.0")]
+        f2_0 = 0x18,
+
+        [EnumDisplayName("f/2.2")]
+        f2_2 = 0x1B,
+
+        [EnumDisplayName("f/2.5")]
+        f2_5 = 0x1D,
+
+        [EnumDisplayName("f/2.8")]
+        f2_8 = 0x20,
+
+        [EnumDisplayName("f/3.2")]
+        f3_2 = 0x23,
+
+        [EnumDisplayName("f/3.5")]
+        f3_5 = 0x25,
+
+        [EnumDisplayName("f/4.0")]
+        f4_0 = 0x28,
+
+        [EnumDisplayName("f/4.5")]
+        f4_5 = 0x2B,
+
+        [EnumDisplayName("f/5.0")]
+        f5_0 = 0x2D,
+
+        [EnumDisplayName("f/5.6")]
+        f5_6 = 0x30,
+
+        [EnumDisplayName("f/6.3")]
+        f6_3 = 0x33,
+
+        [EnumDisplayName("f/7.1")]
+        f7_1 = 0x35,
+
+        [EnumDisplayName("f/8.0")]
+        f8_0 = 0x38,
+
+        [EnumDisplayName("f/9.0")]
+        f9_0 = 0x3B,
+
+        [EnumDisplayName("f/10")]
+        f10 = 0x3D,
+
+        [EnumDisplayName("f/11")]
+        f11 = 0x40,
+
+        [EnumDisplayName("f/13")]
+        f13 = 0x43,
+
+        [EnumDisplayName("f/14")]
+        f14 = 0x45,
+
+        [EnumDisplayName("f/16")]
+        f16 = 0x48,
+
+        [EnumDisplayName("f/18")]
+        f18 = 0x4B,
+
+        [EnumDisplayName("f/20")]
+        f20 = 0x4D,
+
+        [EnumDisplayName("f/22")]
+        f22 = 0x50,
+
+        [EnumDisplayName("f/25")]
+        f25 = 0x53,
+
+        [EnumDisplayName("f/29")]
+        f29 = 0x55,
+
+        [EnumDisplayName("f/32")]
+        f32 = 0x58,
+    }
+
+    /// <summary>
+    /// Shutter speed in eighths of a stop, from Bulb (0x0C) and 30" (0x10) up to 1/8000 (0xA0).
+    /// Only the third-stop values are listed.
+    /// </summary>
+    [TypeConverter(typeof(EnumTypeConverter))]
+    public enum Tv : uint {
+
+        [EnumDisplayName("Bulb")]
+        Bulb = 0x0C,
+
+        [EnumDisplayName("30\"")]
+        s30 = 0x10,
+
+        [EnumDisplayName("25\"")]
+        s25 = 0x13,
+
+        [EnumDisplayName("20\"")]
+        s20 = 0x15,
+
+        [EnumDisplayName("15\"")]
+        s15 = 0x18,
+
+        [EnumDisplayName("13\"")]
+        s13 = 0x1B,
+
+        [EnumDisplayName("10\"")]
+        s10 = 0x1D,
+
+        [EnumDisplayName("8\"")]
+        s8 = 0x20,
+
+        [EnumDisplayName("6\"")]
+        s6 = 0x23,
+
+        [EnumDisplayName("5\"")]
+        s5 = 0x25,
+
+        [EnumDisplayName("4\"")]
+        s4 = 0x28,
+
+        [EnumDisplayName("3\"2")]
+        s3_2 = 0x2B,
+
+        [EnumDisplayName("2\"5")]
+        s2_5 = 0x2D,
+
+        [EnumDisplayName("2\"")]
+        s2 = 0x30,
+
+        [EnumDisplayName("1\"6")]
+        s1_6 = 0x33,
+
+        [EnumDisplayName("1\"3")]
+        s1_3 = 0x35,
+
+        [EnumDisplayName("1\"")]
+        s1 = 0x38,
+
+        [EnumDisplayName("0\"8")]
+        s0_8 = 0x3B,
+
+        [EnumDisplayName("0\"6")]
+        s0_6 = 0x3D,
+
+        [EnumDisplayName("0\"5")]
+        s0_5 = 0x40,
+
+        [EnumDisplayName("0\"4")]
+        s0_4 = 0x43,
+
+        [EnumDisplayName("0\"3")]
+        s0_3 = 0x45,
+
+        [EnumDisplayName("1/4")]
+        _1_4 = 0x48,
+
+        [EnumDisplayName("1/5")]
+        _1_5 = 0x4B,
+
+        [EnumDisplayName("1/6")]
+        _1_6 = 0x4D,
+
+        [EnumDisplayName("1/8")]
+        _1_8 = 0x50,
+
+        [EnumDisplayName("1/10")]
+        _1_10 = 0x53,
+
+        [EnumDisplayName("1/13")]
+        _1_13 = 0x55,
+
+        [EnumDisplayName("1/15")]
+        _1_15 = 0x58,
+
+        [EnumDisplayName("1/20")]
+        _1_20 = 0x5B,
+
+        [EnumDisplayName("1/25")]
+        _1_25 = 0x5D,
+
+        [EnumDisplayName("1/30")]
+        _1_30 = 0x60,
+
+        [EnumDisplayName("1/40")]
+        _1_40 = 0x63,
+
+        [EnumDisplayName("1/50")]
+        _1_50 = 0x65,
+
+        [EnumDisplayName("1/60")]
+        _1_60 = 0x68,
+
+        [EnumDisplayName("1/80")]
+        _1_80 = 0x6B,
+
+        [EnumDisplayName("1/100")]
+        _1_100 = 0x6D,
+
+        [EnumDisplayName("1/125")]
+        _1_125 = 0x70,
+
+        [EnumDisplayName("1/160")]
+        _1_160 = 0x73,
+
+        [EnumDisplayName("1/200")]
+        _1_200 = 0x75,
+
+        [EnumDisplayName("1/250")]
+        _1_250 = 0x78,
+
+        [EnumDisplayName("1/320")]
+        _1_320 = 0x7B,
+
+        [EnumDisplayName("1/400")]
+        _1_400 = 0x7D,
+
+        [EnumDisplayName("1/500")]
+        _1_500 = 0x80,
+
+        [EnumDisplayName("1/640")]
+        _1_640 = 0x83,
+
+        [EnumDisplayName("1/800")]
+        _1_800 = 0x85,
+
+        [EnumDisplayName("1/1000")]
+        _1_1000 = 0x88,
+
+        [EnumDisplayName("1/1250")]
+        _1_1250 = 0x8B,
+
+        [EnumDisplayName("1/1600")]
+        _1_1600 = 0x8D,
+
+        [EnumDisplayName("1/2000")]
+        _1_2000 = 0x90,
+
+        [EnumDisplayName("1/2500")]
+        _1_2500 = 0x93,
+
+        [EnumDisplayName("1/3200")]
+        _1_3200 = 0x95,
+
+        [EnumDisplayName("1/4000")]
+        _1_4000 = 0x98,
+
+        [EnumDisplayName("1/5000")]
+        _1_5000 = 0x9B,
+
+        [EnumDisplayName("1/6400")]
+        _1_6400 = 0x9D,
+
+        [EnumDisplayName("1/8000")]
+        _1_8000 = 0xA0,
+    }
+
+    /// <summary>
+    /// The byte pairs give size and compression of the main and of the second image: LR is RAW
+    /// alone, LRLJF is RAW plus a large fine JPEG. A name whose second letter is R carries RAW.
+    /// </summary>
+    [TypeConverter(typeof(EnumTypeConverter))]
+    public enum ImageQuality : uint {
+
+        [EnumDisplayName("ImageQualityL")]
+        LJ = 0x0010ff0f,
+
+        [EnumDisplayName("ImageQualityL_Hi")]
+        LJF = 0x0013ff0f,
+
+        [EnumDisplayName("ImageQualityL_Low")]
+        LJN = 0x0012ff0f,
+
+        [EnumDisplayName("ImageQualityM_Hi")]
+        MJF = 0x0113ff0f,
+
+        [EnumDisplayName("ImageQualityM_Low")]
+        MJN = 0x0112ff0f,
+
+        [EnumDisplayName("ImageQualityM1")]
+        M1J = 0x0510ff0f,
+
+        [EnumDisplayName("ImageQualityM2")]
+        M2J = 0x0610ff0f,
+
+        [EnumDisplayName("ImageQualityS")]
+        SJ = 0x0210ff0f,
+
+        [EnumDisplayName("ImageQualityS_Hi")]
+        SJF = 0x0213ff0f,
+
+        [EnumDisplayName("ImageQualityS_Low")]
+        SJN = 0x0212ff0f,
+
+        [EnumDisplayName("ImageQualityRAW")]
+        LR = 0x0064ff0f,
+
+        [EnumDisplayName("ImageQualityRAWL")]
+        LRLJ = 0x00640010,
+
+        [EnumDisplayName("ImageQualityRAW_L_Hi")]
+        LRLJF = 0x00640013,
+
+        [EnumDisplayName("ImageQualityRAW_L_Low")]
+        LRLJN = 0x00640012,
+
+        [EnumDisplayName("ImageQualityRAW_M_Hi")]
+        LRMJF = 0x00640113,
+
+        [EnumDisplayName("ImageQualityRAW_M_Low")]
+        LRMJN = 0x00640112,
+
+        [EnumDisplayName("ImageQualityRAW_M1")]
+        LRM1J = 0x00640510,
+
+        [EnumDisplayName("ImageQualityRAW_M2")]
+        LRM2J = 0x00640610,
+
+        [EnumDisplayName("ImageQualityRAW_S")]
+        LRSJ = 0x00640210,
+
+        [EnumDisplayName("ImageQualityRAW_S_Hi")]
+        LRSJF = 0x00640213,
+
+        [EnumDisplayName("ImageQualityRAW_S_Low")]
+        LRSJN = 0x00640212,
+
+        [EnumDisplayName("ImageQualityS_RAW_1")]
+        MR = 0x0164ff0f,
+
+        [EnumDisplayName("ImageQualityS_RAW_1_L_Hi")]
+        MRLJF = 0x01640013,
+
+        [EnumDisplayName("ImageQualityS_RAW_1_L_Low")]
+        MRLJN = 0x01640012,
+
+        [EnumDisplayName("ImageQualityS_RAW_1_M_Hi")]
+        MRMJF = 0x01640113,
+
+        [EnumDisplayName("ImageQualityS_RAW_1_M_Low")]
+        MRMJN = 0x01640112,
+
+        [EnumDisplayName("ImageQualityS_RAW_1_S_Hi")]
+        MRSJF = 0x01640213,
+
+        [EnumDisplayName("ImageQualityS_RAW_1_S_Low")]
+        MRSJN = 0x01640212,
+
+        [EnumDisplayName("ImageQualityS_RAW")]
+        SR = 0x0264ff0f,
+
+        [EnumDisplayName("ImageQualityS_RAW_L")]
+        SRLJ = 0x02640010,
+
+        [EnumDisplayName("ImageQualityS_RAW_L_Hi")]
+        SRLJF = 0x02640013,
+
+        [EnumDisplayName("ImageQualityS_RAW_L_Low")]
+        SRLJN = 0x02640012,
+
+        [EnumDisplayName("ImageQualityS_RAW_M_Hi")]
+        SRMJF = 0x02640113,
+
+        [EnumDisplayName("ImageQualityS_RAW_M_Low")]
+        SRMJN = 0x02640112,
+
+        [EnumDisplayName("ImageQualityS_RAW_M1")]
+        SRM1J = 0x02640510,
+
+        [EnumDisplayName("ImageQualityS_RAW_M2")]
+        SRM2J = 0x02640610,
+
+        [EnumDisplayName("ImageQualityS_RAW_S")]
+        SRSJ = 0x02640210,
+
+        [EnumDisplayName("ImageQualityS_RAW_S_Hi")]
+        SRSJF = 0x02640213,
+
+        [EnumDisplayName("ImageQualityS_RAW_S_Low")]
+        SRSJN = 0x02640212,
+    }
+
+    /// <summary>
+    /// User1 to User5 are the PC-set balances, Manual2 to Manual5 further custom ones; 7, 13, 14
+    /// and 17 have no member.
+    /// </summary>
+    [TypeConverter(typeof(EnumTypeConverter))]
+    public enum WhiteBalance : int {
+
+        [EnumDisplayName("WhiteBalanceAuto")]
+        Auto = 0,
+
+        [EnumDisplayName("WhiteBalanceDaylight")]
+        Daylight = 1,
+
+        [EnumDisplayName("WhiteBalanceCloudy")]
+        Cloudy = 2,
+
+        [EnumDisplayName("WhiteBalanceTungstenLight")]
+        TungstenLight = 3,
+
+        [EnumDisplayName("WhiteBalanceFluorescent")]
+        Fluorescent = 4,
+
+        [EnumDisplayName("WhiteBalanceFlash")]
+        Flash = 5,
+
+        [EnumDisplayName("WhiteBalanceManual")]
+        Manual = 6,
+
+        [EnumDisplayName("WhiteBalanceShade")]
+        Shade = 8,
+
+        [EnumDisplayName("WhiteBalanceColorTemp")]
+        ColorTemp = 9,
+
+        [EnumDisplayName("WhiteBalanceUser1")]
+        User1 = 10,
+
+        [EnumDisplayName("WhiteBalanceUser2")]
+        User2 = 11,
+
+        [EnumDisplayName("WhiteBalanceUser3")]
+        User3 = 12,
+
+        [EnumDisplayName("WhiteBalanceManual2")]
+        Manual2 = 15,
+
+        [EnumDisplayName("WhiteBalanceManual3")]
+        Manual3 = 16,
+
+        [EnumDisplayName("WhiteBalanceManual4")]
+        Manual4 = 18,
+
+        [EnumDisplayName("WhiteBalanceManual5")]
+        Manual5 = 19,
+
+        [EnumDisplayName("WhiteBalanceUser4")]
+        User4 = 20,
+
+        [EnumDisplayName("WhiteBalanceUser5")]
+        User5 = 21,
+    }
+
+    /// <summary>
+    /// Live view magnification.
+    /// </summary>
+    public enum Zoom : uint {
+
+        Fit = 1,
+
+        x5 = 5,
+
+        x10 = 10,
+    }
+
+    public enum SaveTo : uint {
+
+        Host = 2,
+    }
+
+    public enum CameraState : uint {
+
+        UILock = 0,
+
+        UIUnlock = 1,
     }
 }
