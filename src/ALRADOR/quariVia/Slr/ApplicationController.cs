@@ -127,6 +127,7 @@ namespace ALRADOR.quariVia.Slr
             camera.PlayingStarted += CameraPlayingStarted;
             camera.PlayingFinished += CameraDisposed;
             camera.PropertyChanged += PropertyChangedByCamera;
+            camera.Device.ShootButtonPressed += CameraShootButtonPressed;
 
             // Only the switch out of auto mode raises the warning; it runs on the task pool so the
             // camera event thread is not blocked by the dialog.
@@ -145,6 +146,7 @@ namespace ALRADOR.quariVia.Slr
             camera.PlayingStarted -= CameraPlayingStarted;
             camera.PlayingFinished -= CameraDisposed;
             camera.PropertyChanged -= PropertyChangedByCamera;
+            camera.Device.ShootButtonPressed -= CameraShootButtonPressed;
         }
 
         void CameraNextFrame(object sender, NewFrameEventArgs e)
