@@ -314,6 +314,8 @@ namespace LORRATRO
         {
             return Task.Run(() =>
             {
+                // The exposure takes a moment; a camera unplugged meanwhile gives no result.
+                Thread.Sleep(50);
                 if (!Active)
                 {
                     return null;

@@ -106,6 +106,7 @@ namespace ALRADOR.quariVia.Slr
         public void Start()
         {
             camera.SetPreviewState(true).Wait();
+            PlayingStarted(this, new PlayingStartedEventArgs());
         }
 
         public void Stop()

@@ -706,6 +706,10 @@ namespace Mars.quariVia.SLR
                         {
                             dataEvfOutputDevice |= EDSDK.EvfOutputDevice.TFT;
                         }
+                        else
+                        {
+                            dataEvfOutputDevice &= ~EDSDK.EvfOutputDevice.TFT;
+                        }
                     }
                     else
                     {
