@@ -198,13 +198,14 @@ namespace Tests
         {
             using (var rig = new ModuleRig())
             {
+                var provider = new SLRSettingsProvider();
+                File.Delete(provider.FileName);
                 var body = rig.Connect();
                 int changed = 0;
                 rig.Controller.CameraPropertyChanged.Subscribe(_ => changed++);
                 body.SetWhiteBalanceOnBody("Cloudy");
                 Assert.Equal(1, changed);
 
-                var provider = new SLRSettingsProvider();
                 var properties = new System.Configuration.SettingsPropertyCollection();
                 foreach (var name in new[] { "WhiteBalance", "ImageQuality", "MeteringMode", "Autofocus" })
                 {

@@ -15,7 +15,5 @@ namespace Mars.quariVia.Core
         public string ID { get; protected set; }
 
         public string Name { get; protected set; }
-
-        public override string ToString() => Name;
     }
 }
