@@ -630,38 +630,41 @@ namespace Mars.quariVia.SLR
         public static uint EdsGetPropertyData(IntPtr inRef, uint inPropertyID, int inParam, out uint outPropertyData)
         {
             outPropertyData = 0;
+            object value;
+            var err = ReadValue(inRef, inPropertyID, out value);
+            if (err != EDS_ERR_OK) return err;
+            if (!(value is uint)) return EDS_ERR_PROPERTIES_UNAVAILABLE;
+            outPropertyData = (uint)value;
+            return EDS_ERR_OK;
+        }
+
+        /// <summary>
+        /// Reads a property of a camera that can answer, or of a live-view image.
+        /// </summary>
+        private static uint ReadValue(IntPtr inRef, uint inPropertyID, out object value)
+        {
+            value = null;
+            var evf = Get<EvfImage>(inRef);
+            if (evf != null)
+            {
+                return evf.Values.TryGetValue(inPropertyID, out value) ? EDS_ERR_OK : EDS_ERR_PROPERTIES_UNAVAILABLE;
+            }
+
             SimulatedCamera camera;
             var err = Camera(inRef, out camera);
             if (err != EDS_ERR_OK) return err;
             lock (sync)
             {
                 if (camera.Busy()) return EDS_ERR_DEVICE_BUSY;
-                object value;
-                if (!camera.Values.TryGetValue(inPropertyID, out value) || !(value is uint)) return EDS_ERR_PROPERTIES_UNAVAILABLE;
-                outPropertyData = (uint)value;
+                return camera.Values.TryGetValue(inPropertyID, out value) ? EDS_ERR_OK : EDS_ERR_PROPERTIES_UNAVAILABLE;
             }
-            return EDS_ERR_OK;
         }
 
         public static uint EdsGetPropertyData(IntPtr inRef, uint inPropertyID, int inParam, int inPropertySize, IntPtr outPropertyData)
         {
             object value;
-            var evf = Get<EvfImage>(inRef);
-            if (evf != null)
-            {
-                if (!evf.Values.TryGetValue(inPropertyID, out value)) return EDS_ERR_PROPERTIES_UNAVAILABLE;
-            }
-            else
-            {
-                SimulatedCamera camera;
-                var err = Camera(inRef, out camera);
-                if (err != EDS_ERR_OK) return err;
-                lock (sync)
-                {
-                    if (camera.Busy()) return EDS_ERR_DEVICE_BUSY;
-                    if (!camera.Values.TryGetValue(inPropertyID, out value)) return EDS_ERR_PROPERTIES_UNAVAILABLE;
-                }
-            }
+            var err = ReadValue(inRef, inPropertyID, out value);
+            if (err != EDS_ERR_OK) return err;
 
             if (value is string)
             {
