@@ -110,6 +110,32 @@ namespace Tests
             return body;
         }
 
+        public static readonly string[] ProfileNames = { "ImageQuality", "WhiteBalance", "MeteringMode" };
+
+        /// <summary>
+        /// Saves a profile of ImageQuality, WhiteBalance and MeteringMode, as the program does.
+        /// </summary>
+        public void SaveProfile(params string[] values)
+        {
+            for (int i = 0; i < values.Length; i++)
+            {
+                AppSettings.ModuleSettings[ProfileNames[i]] = values[i];
+            }
+            AppSettings.ModuleSettings.Save();
+        }
+
+        /// <summary>
+        /// A setting as the module's settings file holds it.
+        /// </summary>
+        public static object Saved(string name)
+        {
+            var properties = new System.Configuration.SettingsPropertyCollection
+            {
+                new System.Configuration.SettingsProperty(name) { PropertyType = typeof(string) }
+            };
+            return new SLRSettingsProvider().GetPropertyValues(null, properties)[name].PropertyValue;
+        }
+
         public void HandleError(CameraError error)
         {
             lock (Errors) Errors.Add(error);

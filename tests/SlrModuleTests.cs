@@ -59,13 +59,13 @@ namespace Tests
         {
             using (var rig = new ModuleRig())
             {
-                rig.AppSettings.ModuleSettings["ImageQuality"] = "Small";
-                rig.AppSettings.ModuleSettings["WhiteBalance"] = "Color temperature";
+                var saved = new[] { "Small fine", "Cloudy", "Spot" };
+                rig.SaveProfile(saved);
                 var body = rig.Connect("usb-1");
                 var camera = rig.Controller.Camera.Device;
 
-                Assert.Equal("Small", camera.ImageQuality);
-                Assert.Equal("Auto", camera.WhiteBalance);
+                Assert.Equal(saved, new[] { camera.ImageQuality, camera.WhiteBalance, camera.MeteringMode });
+                Assert.Equal(saved, ModuleRig.ProfileNames.Select(ModuleRig.Saved));
                 Assert.True(camera.Autofocus);
                 Assert.Equal("usb-1", Mars.quariVia.Core.Properties.Settings.Default.CameraName);
                 Assert.Equal(new[] { "Body usb-1" }, rig.Connects);
@@ -81,9 +81,11 @@ namespace Tests
                     rig.Controller.ConnectCamera(list.Get().Single());
                     Assert.Single(rig.Connects);
                     rig.Attach("usb-2");
+                    rig.AppSettings.ModuleSettings["WhiteBalance"] = "Color temperature";
                     rig.Controller.ConnectCamera(list.Get().Single(c => c.ID == "usb-2"));
                 }
                 Assert.False(camera.Active);
+                Assert.Equal("Auto", rig.Controller.Camera.Device.WhiteBalance);
                 Assert.Equal(new string[] { null }, rig.Disconnects);
                 Assert.Equal("usb-2", rig.Controller.CurrentCameraID);
             }
@@ -206,16 +208,8 @@ namespace Tests
                 body.SetWhiteBalanceOnBody("Cloudy");
                 Assert.Equal(1, changed);
 
-                var properties = new System.Configuration.SettingsPropertyCollection();
-                foreach (var name in new[] { "WhiteBalance", "ImageQuality", "MeteringMode", "Autofocus" })
-                {
-                    properties.Add(new System.Configuration.SettingsProperty(name) { PropertyType = typeof(string) });
-                }
-                var saved = provider.GetPropertyValues(null, properties);
-                Assert.Equal("Cloudy", saved["WhiteBalance"].PropertyValue);
-                Assert.Equal("Large fine", saved["ImageQuality"].PropertyValue);
-                Assert.Equal("Evaluative", saved["MeteringMode"].PropertyValue);
-                Assert.Equal("True", saved["Autofocus"].PropertyValue);
+                Assert.Equal(new[] { "Cloudy", "Large fine", "Evaluative", "True" },
+                    new[] { "WhiteBalance", "ImageQuality", "MeteringMode", "Autofocus" }.Select(ModuleRig.Saved));
             }
         }
 
@@ -309,9 +303,12 @@ namespace Tests
             using (var rig = new ModuleRig())
             {
                 rig.Connect();
-                rig.AppSettings.ModuleSettings["MeteringMode"] = "Spot";
+                var profile = new[] { "RAW", "Shade", "Spot" };
+                rig.SaveProfile(profile);
                 rig.AppSettings.ProfileChangedCallback("Studio");
-                Assert.Equal("Spot", rig.Controller.Camera.Device.MeteringMode);
+                var camera = rig.Controller.Camera.Device;
+                Assert.Equal(profile, new[] { camera.ImageQuality, camera.WhiteBalance, camera.MeteringMode });
+                Assert.Equal(profile, ModuleRig.ProfileNames.Select(ModuleRig.Saved));
             }
         }
 

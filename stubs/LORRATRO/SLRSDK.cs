@@ -204,13 +204,9 @@ namespace LORRATRO
     /// </summary>
     public class Camera
     {
-        internal const uint PropImageQuality = 1;
         internal const uint PropWhiteBalance = 2;
-        internal const uint PropMeteringMode = 3;
-        internal const uint PropAutofocus = 4;
         internal const uint PropBattery = 5;
         internal const uint PropMode = 6;
-        internal const uint PropBodyAndLcd = 7;
 
         private static readonly Size PreviewSize = new Size(640, 480);
         private static readonly Size ShotSize = new Size(1280, 960);
@@ -266,17 +262,17 @@ namespace LORRATRO
 
         public bool BodyAndLCDEnabled => body.BodyAndLcd;
 
-        public Task SetImageQuality(string value) => Change(PropImageQuality, ref body.ImageQuality, value);
+        public Task SetImageQuality(string value) => Change(ref body.ImageQuality, value);
 
-        public Task SetWhiteBalance(string value) => Change(PropWhiteBalance, ref body.WhiteBalance, value);
+        public Task SetWhiteBalance(string value) => Change(ref body.WhiteBalance, value);
 
-        public Task SetMeteringMode(string value) => Change(PropMeteringMode, ref body.MeteringMode, value);
+        public Task SetMeteringMode(string value) => Change(ref body.MeteringMode, value);
 
-        public Task SetAutofocus(bool value) => Change(PropAutofocus, ref body.Autofocus, value);
+        public Task SetAutofocus(bool value) => Change(ref body.Autofocus, value);
 
         public Task<bool> SetBodyAndLCDState(bool enabled)
         {
-            return Change(PropBodyAndLcd, ref body.BodyAndLcd, enabled).ContinueWith(t => t.Status == TaskStatus.RanToCompletion);
+            return Change(ref body.BodyAndLcd, enabled).ContinueWith(t => t.Status == TaskStatus.RanToCompletion);
         }
 
         public void PopUpBuiltInFlash()
@@ -383,23 +379,17 @@ namespace LORRATRO
         }
 
         /// <summary>
-        /// Sets a value of the body; the camera reports the property only when the value changed.
+        /// Sets a value of the body for the host; PropertyChanged reports only changes made on the
+        /// camera itself, so it is not raised here.
         /// </summary>
-        private Task Change<T>(uint propertyId, ref T field, T value)
+        private Task Change<T>(ref T field, T value)
         {
             if (!Active)
             {
                 return Task.FromException(new InvalidOperationException("The camera session is closed."));
             }
-            var changed = !Equals(field, value);
             field = value;
-            return Task.Run(() =>
-            {
-                if (changed)
-                {
-                    OnPropertyChanged(propertyId);
-                }
-            });
+            return Task.CompletedTask;
         }
 
         private void CheckActive()
