@@ -32,15 +32,17 @@ namespace Tests
         {
             var first = EDSDK.Attach("First", 0x31247E3Bu ^ 0x80000250);
             var second = EDSDK.Attach("Second", 0x31247E3Bu ^ 0x12345678);
+            var third = EDSDK.Attach("Third", 0x31247E3Bu ^ 0x80000153);
             try
             {
                 CameraController.Initialize();
                 var cameras = new CameraController().CameraList.Cast<CanonCameraInfo>().ToList();
 
-                Assert.Equal(new[] { "Second", "First" }, cameras.Select(c => c.DisplayName));
-                Assert.Equal(new[] { 1, 0 }, cameras.Select(c => c.Index));
-                Assert.IsType<CameraK254>(CameraController.GetCamera(cameras[0]));
-                Assert.Equal("CameraK250", CameraController.GetCamera(cameras[1]).GetType().Name);
+                Assert.Equal(new[] { "Third", "Second", "First" }, cameras.Select(c => c.DisplayName));
+                Assert.Equal(new[] { 2, 1, 0 }, cameras.Select(c => c.Index));
+                Assert.Equal("CameraK153", CameraController.GetCamera(cameras[0]).GetType().Name);
+                Assert.IsType<CameraK254>(CameraController.GetCamera(cameras[1]));
+                Assert.Equal("CameraK250", CameraController.GetCamera(cameras[2]).GetType().Name);
                 CameraController.Terminate();
                 Assert.Throws<MarsSlrException>(() => new CameraController().CameraList);
             }
@@ -48,6 +50,7 @@ namespace Tests
             {
                 first.Unplug(false);
                 second.Unplug(false);
+                third.Unplug(false);
             }
         }
 

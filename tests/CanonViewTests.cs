@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
+using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using Mars.Common.Core;
@@ -64,6 +65,12 @@ namespace Tests
 
                 rig.Body.SetOnBody(0x0004, "Joe");
                 Assert.True(Wait.For(() => text.Text == "Joe"));
+
+                // The mode dial changes the white balances the body offers.
+                rig.Body.SetAllowedOnBody(0x0106, 0, 2);
+                Assert.True(Wait.For(() => combo.Items.Count == 3));
+                Assert.Equal(new Enum[] { WhiteBalance.Auto, WhiteBalance.Cloudy, WhiteBalance.ColorTemp }, combo.Items.Cast<Enum>());
+                Assert.Equal(combo.Items.Cast<Enum>(), rig.Camera[CameraPropertyName.WhiteBalance].Values);
 
                 rig.Camera[CameraPropertyName.WhiteBalance].IsEnabled = false;
                 Assert.False(combo.Enabled);

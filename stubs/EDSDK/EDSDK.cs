@@ -32,6 +32,7 @@ namespace Mars.quariVia.SLR
 
         public const uint PropertyEvent_All = 0x00000100;
         public const uint PropertyEvent_PropertyChanged = 0x00000101;
+        public const uint PropertyEvent_PropertyDescChanged = 0x00000102;
         public const uint ObjectEvent_All = 0x00000200;
         public const uint ObjectEvent_DirItemRequestTransfer = 0x00000208;
         public const uint StateEvent_All = 0x00000300;
@@ -270,6 +271,18 @@ namespace Mars.quariVia.SLR
                     Values[propertyId] = value;
                 }
                 RaiseProperty(propertyId);
+            }
+
+            /// <summary>
+            /// Turns the mode dial so that a property offers other values: the host is told.
+            /// </summary>
+            public void SetAllowedOnBody(uint propertyId, params int[] allowed)
+            {
+                lock (sync)
+                {
+                    Allowed[propertyId] = allowed;
+                }
+                Post(() => PropertyHandler?.Invoke(PropertyEvent_PropertyDescChanged, propertyId, 0, IntPtr.Zero));
             }
 
             /// <summary>

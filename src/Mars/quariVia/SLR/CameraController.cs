@@ -39,6 +39,7 @@ namespace Mars.quariVia.SLR
 
             switch (0x31247E3Bu ^ cameraInfo.Reserved)
             {
+                case 0x80000153: return new CameraK153();
                 case 0x80000213: return new CameraK213();
                 case 0x80000215: return new CameraK215();
                 case 0x80000190: return new CameraK190();
