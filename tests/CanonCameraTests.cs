@@ -212,12 +212,13 @@ namespace Tests
         }
 
         [Fact]
-        public void C4_BodyShotsAreDownloadedOnlyWhenAccepted()
+        public void C4_BodyShotsAreDownloadedOnlyWhenAcceptedAndAFailedDownloadIsReported()
         {
             using (var rig = new CanonRig())
             {
                 var completions = new List<bool>();
-                rig.Camera.CaptureCompleted += (f, e, c) => { lock (completions) completions.Add(c); };
+                Exception error = null;
+                rig.Camera.CaptureCompleted += (f, e, c) => { lock (completions) { completions.Add(c); error = e; } };
 
                 rig.Body.PressShutter();
                 Thread.Sleep(300);
@@ -227,6 +228,22 @@ namespace Tests
                 rig.Body.PressShutter();
                 Assert.True(Wait.For(() => completions.Count == 1));
                 Assert.True(completions[0]);
+                Assert.Null(error);
+
+                // The cable drops between the shot and its download: the download's error is
+                // reported. The SDK's event thread is held until the cable is out.
+                using (var entered = new ManualResetEventSlim())
+                using (var gate = new ManualResetEventSlim())
+                {
+                    rig.Camera.BatteryLevelChanged += (s, e) => { entered.Set(); gate.Wait(); };
+                    rig.Body.SetOnBody(PropBattery, 40u);
+                    Assert.True(entered.Wait(5000));
+                    rig.Body.PressShutter();
+                    rig.Body.Unplug(false);
+                    gate.Set();
+                    Assert.True(Wait.For(() => completions.Count == 2));
+                }
+                Assert.Equal(SlrError.CommDisconnected, Assert.IsType<MarsSlrException>(error).SlrError);
             }
         }
 

@@ -172,7 +172,7 @@ namespace Tests
         }
 
         [Fact]
-        public void M4_FailedFocusAndMissingResultCompleteAsCaptureFailed()
+        public void M4_FailedFocusFailedShotAndMissingResultCompleteAsCaptureFailed()
         {
             using (var rig = new ModuleRig())
             {
@@ -186,11 +186,16 @@ namespace Tests
                 Assert.Equal("ShootingFocusFailed", string.Join(",", rig.Errors));
 
                 body.FocusFails = false;
+                body.ShootError = new IOException("The card is full.");
+                rig.Controller.CaptureImage(rig);
+                Assert.True(Wait.For(() => results.Count == 2));
+
+                body.ShootError = null;
                 rig.Controller.CaptureImage(rig);
                 body.Unplug();
-                Assert.True(Wait.For(() => results.Count == 2));
-                Assert.Equal("ShootingFocusFailed,ShootingGeneric", string.Join(",", rig.Errors));
-                Assert.Equal("CaptureFailed,CaptureFailed", string.Join(",", results));
+                Assert.True(Wait.For(() => results.Count == 3));
+                Assert.Equal("ShootingFocusFailed,ShootingGeneric,ShootingGeneric", string.Join(",", rig.Errors));
+                Assert.Equal("CaptureFailed,CaptureFailed,CaptureFailed", string.Join(",", results));
                 Assert.Empty(rig.Delivered);
             }
         }

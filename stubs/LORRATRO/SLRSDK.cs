@@ -156,6 +156,11 @@ namespace LORRATRO
         /// </summary>
         public bool FocusFails { get; set; }
 
+        /// <summary>
+        /// When set, shots fail with this error, as when the card is full.
+        /// </summary>
+        public Exception ShootError { get; set; }
+
         internal Camera Open()
         {
             Session = new Camera(this);
@@ -304,7 +309,8 @@ namespace LORRATRO
         }
 
         /// <summary>
-        /// Focuses and shoots; gives a JPEG, a focus failure, or nothing when the camera is gone.
+        /// Focuses and shoots; gives a JPEG, a focus failure, the body's shoot error, or nothing when
+        /// the camera is gone.
         /// </summary>
         public Task<ShootResult> Shoot()
         {
@@ -319,6 +325,10 @@ namespace LORRATRO
                 if (body.FocusFails)
                 {
                     return new ShootResult { FocusFailed = true };
+                }
+                if (body.ShootError != null)
+                {
+                    throw body.ShootError;
                 }
                 using (var image = Render(ShotSize, Interlocked.Increment(ref frames)))
                 using (var ms = new MemoryStream())

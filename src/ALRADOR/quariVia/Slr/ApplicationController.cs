@@ -292,7 +292,8 @@ namespace ALRADOR.quariVia.Slr
             {
                 if (t.IsCompleted)
                 {
-                    var result = t.Result;
+                    // A faulted or cancelled capture has no result and is reported like a null one.
+                    var result = t.Status == System.Threading.Tasks.TaskStatus.RanToCompletion ? t.Result : null;
                     // A null result is reported as a generic failure, a focus failure as its own
                     // error.
                     if (result == null || result.FocusFailed)

@@ -1198,7 +1198,9 @@ namespace Mars.quariVia.SLR
 
         private void CaptureWorkerOnRunWorkerCompleted(object sender, RunWorkerCompletedEventArgs args)
         {
-            this.OnCaptureCompleted((string)args.Result, args.Error);
+            // Result cannot be read after an error; the failure is reported with an empty name, as
+            // for a capture error state.
+            this.OnCaptureCompleted(args.Error == null ? (string)args.Result : string.Empty, args.Error);
         }
 
         private void OnCaptureCompleted(string fileName, Exception error)
