@@ -139,6 +139,29 @@ namespace Tests
         }
 
         [Fact]
+        public void C3_StopEndsWhileTheWorkerWaitsForTheCamera()
+        {
+            // Not disposed on failure: Dispose would wait for the same lock as the hung Stop.
+            var rig = new CanonRig();
+            int frames = 0;
+            rig.Camera.NewFrame += (s, f, ii) => frames++;
+            for (int i = 0; i < 3; i++)
+            {
+                // A busy write holds the camera while Stop and the worker both wait for it.
+                rig.Camera.Start();
+                var seen = frames;
+                Assert.True(Wait.For(() => frames > seen));
+                rig.Body.BusyRequests = 1;
+                var write = System.Threading.Tasks.Task.Run(() => rig.Camera.CameraBodyControlLCD = false);
+                Thread.Sleep(50);
+                var stop = System.Threading.Tasks.Task.Run(() => rig.Camera.Stop());
+                Assert.True(stop.Wait(5000) && write.Wait(5000), "round " + i);
+                Assert.False(rig.Camera.IsRunning);
+            }
+            rig.Dispose();
+        }
+
+        [Fact]
         public void C3_LiveViewMovedOffThePcStopsTheThread()
         {
             using (var rig = new CanonRig())

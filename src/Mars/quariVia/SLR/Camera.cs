@@ -322,17 +322,19 @@ namespace Mars.quariVia.SLR
             {
                 return;
             }
+            // The thread is stopped before live view output is switched off, so no frame
+            // download is in flight when the output device changes. StopThread is not called
+            // under syncRoot, because the worker may be waiting for it in GetFrame.
+            this.StopThread();
             lock (this.syncRoot)
             {
-                // The thread is stopped before live view output is switched off, so no frame
-                // download is in flight when the output device changes.
-                this.StopThread();
                 this.ChangeLiveViewMode(false);
             }
         }
 
         private void StopThread()
         {
+            Thread worker;
             lock (this.syncRoot)
             {
                 if (this.stopEvent != null)
@@ -341,17 +343,20 @@ namespace Mars.quariVia.SLR
                     this.stopEvent.Set();
                 }
 
-                if (this.thread != null)
-                {
-                    // StopThread can run on the worker thread itself, through a property change
-                    // handled during a frame. Joining the current thread would never return.
-                    if (this.thread.ManagedThreadId != Thread.CurrentThread.ManagedThreadId)
-                    {
-                        this.thread.Join();
-                    }
+                worker = this.thread;
+            }
 
-                    this.thread = null;
-                }
+            // Joined outside syncRoot, so a worker waiting for it in GetFrame can finish its frame
+            // and see the stop. StopThread can run on the worker thread itself, through a property
+            // change handled during a frame. Joining the current thread would never return.
+            if ((worker != null) && (worker.ManagedThreadId != Thread.CurrentThread.ManagedThreadId))
+            {
+                worker.Join();
+            }
+
+            lock (this.syncRoot)
+            {
+                this.thread = null;
 
                 if (this.stopEvent != null)
                 {
