@@ -130,16 +130,23 @@ namespace Tests
                 Assert.True(zoom.ProcessKey(MoveDirection.Left, MoveDistance.Small));
                 Assert.Equal(new EDSDK.EdsPoint { x = 720 - 68, y = 480 }, rig.Body[0x0508]);
 
+                // At x5 the live view frame is not drawn, and a press where it was starts no drag.
+                rig.Camera.Zoom = Zoom.x5;
+                zoom.Process(new ProcessorParam<ImageInfo> { Preview = preview, ImageInfo = NextFrameInfo(rig.Camera) });
+                zoom.OnMouseDown(new MouseEventArgs(MouseButtons.Left, 1, 250, 170, 0));
+                zoom.OnMouseUp(new MouseEventArgs(MouseButtons.Left, 1, 250, 170, 0));
+                Assert.Equal(new EDSDK.EdsPoint { x = 720 - 68, y = 480 }, rig.Body[0x0508]);
+
                 zoom.IsEnabled = false;
                 Assert.False(zoom.ProcessKey(MoveDirection.Up, MoveDistance.Small));
             }
         }
 
         [Theory]
-        [InlineData(Rotation.Degree90, 400, 600, 160, 300, MoveDirection.Left, 720, 550)]
-        [InlineData(Rotation.Degree180, 600, 400, 240, 200, MoveDirection.Up, 720, 550)]
-        [InlineData(Rotation.Degree270, 400, 600, 160, 300, MoveDirection.Left, 720, 410)]
-        public void ZoomProcessorFollowsTheRotation(Rotation rotation, int width, int height, int x, int y, MoveDirection key, int focusX, int focusY)
+        [InlineData(Rotation.Degree90, 400, 600, 160, 300, MoveDirection.Left, 720, 550, 1200, 750)]
+        [InlineData(Rotation.Degree180, 600, 400, 240, 200, MoveDirection.Up, 720, 550, 1150, 800)]
+        [InlineData(Rotation.Degree270, 400, 600, 160, 300, MoveDirection.Left, 720, 410, 1200, 850)]
+        public void ZoomProcessorFollowsTheRotation(Rotation rotation, int width, int height, int x, int y, MoveDirection key, int focusX, int focusY, int dragX, int dragY)
         {
             using (var rig = new CanonRig())
             using (var preview = new Bitmap(width, height))
@@ -150,6 +157,12 @@ namespace Tests
 
                 zoom.ProcessKey(key, MoveDistance.Small);
                 Assert.Equal(new EDSDK.EdsPoint { x = focusX, y = focusY }, rig.Body[0x0508]);
+
+                // The frame dragged 10 pixels right on the rotated preview.
+                zoom.OnMouseDown(new MouseEventArgs(MouseButtons.Left, 1, x + 10, y, 0));
+                zoom.OnMouseMove(new MouseEventArgs(MouseButtons.Left, 1, x + 20, y, 0));
+                zoom.OnMouseUp(new MouseEventArgs(MouseButtons.Left, 1, x + 20, y, 0));
+                Assert.Equal(new EDSDK.EdsPoint { x = dragX, y = dragY }, rig.Body[0x0508]);
             }
         }
 

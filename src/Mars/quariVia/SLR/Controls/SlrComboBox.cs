@@ -63,6 +63,10 @@ namespace Mars.quariVia.SLR.Controls
             this.camera.StateChanged += this.CameraOnStateChanged;            
             if (!this.camera.TryGetProperty(this.CameraPropertyName, out this.property))
             {
+                // With no property the handlers empty the list and disable the control, so the
+                // previous camera's values cannot be picked.
+                this.PropertyOnDescChanged(null, EventArgs.Empty);
+                this.PropertyOnIsEnabledChanged(null, EventArgs.Empty);
                 return;
             }
 

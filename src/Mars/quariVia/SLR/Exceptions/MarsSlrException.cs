@@ -34,8 +34,8 @@ namespace Mars.quariVia.SLR.Exceptions
                 // that was refused here.
                 throw new ArgumentOutOfRangeException("slrError");
             }
-            // SlrError is set only on this path. Every other constructor, including the one used
-            // for deserialization, leaves it at the enum's default value.
+            // SlrError is set only on this path and by deserialization. Every other constructor
+            // leaves it at the enum's default value.
             SlrError = slrError;
         }
 
@@ -68,6 +68,16 @@ namespace Mars.quariVia.SLR.Exceptions
         /// </summary>
         protected MarsSlrException(SerializationInfo info, StreamingContext context) : base(info, context)
         {
+            SlrError = (SlrError)info.GetUInt32("SlrError");
+        }
+
+        /// <summary>
+        /// Writes the error code beside the base exception's data
+        /// </summary>
+        public override void GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("SlrError", (uint)SlrError);
         }
 
         /// <summary>

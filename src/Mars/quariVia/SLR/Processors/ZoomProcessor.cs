@@ -86,10 +86,12 @@ namespace Mars.quariVia.SLR.Processors
 
                 // Disabling cancels a drag in progress so no stale rectangle is drawn on the next
                 // frame.
-                if (!value) {
-                    movedRectPen = null;
-                    movedRect = null;
-                    movedRectLimit = null;
+                lock (SyncRoot) {
+                    if (!value) {
+                        movedRectPen = null;
+                        movedRect = null;
+                        movedRectLimit = null;
+                    }
                 }
             }
         }
@@ -128,9 +130,14 @@ namespace Mars.quariVia.SLR.Processors
                 largeJpegSize = ii.LargeJpegSize;
 
                 // The live-view frame is outlined only at Fit; the thumbnail and any dragged
-                // rectangle are drawn at every zoom.
+                // rectangle are drawn at every zoom. At other zooms the frame's hit-test area is
+                // dropped, so a press where it was starts no drag.
                 if (ii.Zoom == Zoom.Fit) {
                     DrawZoom(processorParam);
+                }
+                else {
+                    lastRect = null;
+                    lastZoomRect = null;
                 }
                 DrawSketch(processorParam);
                 DrawMovedRect(processorParam);
@@ -454,6 +461,24 @@ namespace Mars.quariVia.SLR.Processors
                     // pixels using the integer ratio, e.g. 6000 / 90 = 66.
                     int x = r.X - liteRect.X;
                     int y = r.Y - liteRect.Y;
+
+                    // The offset is taken in rotated preview coordinates and turned back into the
+                    // camera's, as RotateRectangle would map it.
+                    int t = x;
+                    switch (rotation) {
+                        case Mars.quariVia.Core.Processors.Rotation.Degree90:
+                            x = y;
+                            y = liteRect.Width - t - r.Width;
+                            break;
+                        case Mars.quariVia.Core.Processors.Rotation.Degree180:
+                            x = liteRect.Width - x - r.Width;
+                            y = liteRect.Height - y - r.Height;
+                            break;
+                        case Mars.quariVia.Core.Processors.Rotation.Degree270:
+                            x = liteRect.Height - y - r.Height;
+                            y = t;
+                            break;
+                    }
 
                     if (movedRectPen == movedRectSketchPen) {
                         x = (largeJpegSize.Width / sketchWidth) * x;
