@@ -330,7 +330,8 @@ namespace Mars.quariVia.SLR
         //
         internal void SetPropertyData(CameraProperty property, object value)
         {
-            // Any MarsSlrException is swallowed, and only a disconnect triggers teardown.
+            // Any MarsSlrException is swallowed, and only a disconnect triggers teardown; after any
+            // other SDK error Changed is raised, so controls show the value the camera kept.
             // Exceptions of other types reach the caller.
             try
             {
@@ -346,6 +347,8 @@ namespace Mars.quariVia.SLR
             {
                 if (ex.SlrError == SlrError.CommDisconnected)
                     CameraCommunicationError();
+                else
+                    property.OnChanged();
             }
         }
     }

@@ -857,13 +857,20 @@ namespace Mars.quariVia.SLR
             // No frame is delivered once stop has been signalled.
             if ((this.stopEvent.WaitOne(0, true)) || (handler == null))
             {
+                frame.Dispose();
                 return;
             }
 
-            handler(this, frame, imageInfo);
-            // The frame is disposed after the handler returns, so subscribers must copy it if they
-            // need it beyond the call.
-            frame.Dispose();
+            // The frame is disposed after the handler returns or throws, so subscribers must copy
+            // it if they need it beyond the call.
+            try
+            {
+                handler(this, frame, imageInfo);
+            }
+            finally
+            {
+                frame.Dispose();
+            }
         }
 
         private void WorkerThread()

@@ -82,6 +82,7 @@ namespace Mars.quariVia.SLR
                     // No cameras gives an empty list, not null.
                     if (count == 0)
                     {
+                        EDSDK.EdsRelease(cameraList);
                         return result;
                     }
 

@@ -458,7 +458,7 @@ namespace Mars.quariVia.SLR.Processors
                     var liteRect = movedRectLimit.Value;
 
                     // Offset within the limit area; for a thumbnail drag it is scaled to JPEG
-                    // pixels using the integer ratio, e.g. 6000 / 90 = 66.
+                    // pixels, multiplying before dividing as the frame's drawing does.
                     int x = r.X - liteRect.X;
                     int y = r.Y - liteRect.Y;
 
@@ -481,8 +481,8 @@ namespace Mars.quariVia.SLR.Processors
                     }
 
                     if (movedRectPen == movedRectSketchPen) {
-                        x = (largeJpegSize.Width / sketchWidth) * x;
-                        y = (largeJpegSize.Height / sketchHeight) * y;
+                        x = largeJpegSize.Width * x / sketchWidth;
+                        y = largeJpegSize.Height * y / sketchHeight;
                     }
 
                     var p = new Point(x, y);
